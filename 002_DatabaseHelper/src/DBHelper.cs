@@ -190,12 +190,10 @@ namespace DatabaseHelper
         }
 
         /// <summary>
-        /// Rewrites every column of record id from record, and returns what ExecuteAddCommand
-        /// yields after the update.
+        /// Rewrites every column of record id from record, and returns that id.
         /// </summary>
         public int Update(int id, PRecord record, string pipID)
         {
-            int rId;
             Query = "UPDATE Records SET " +
                 "PipelineID = '" + EscapeSql(pipID) + "'," +
                 "TimeStart = '" + record.TimeStart + "'," +
@@ -209,8 +207,8 @@ namespace DatabaseHelper
                 "WHERE RecordID = " +
                 id;
             // Query is overwritten here, so the caller's previous Query is lost.
-            rId = ExecuteAddCommand();
-            return rId;
+            Execute();
+            return id;
         }
 
         /// <summary>
@@ -271,7 +269,7 @@ namespace DatabaseHelper
                     int recInt = int.Parse(dtRow["PipelineID"].ToString());
                     qryRec += recInt.ToString() + ",";
                 }
-                qryRec += ")";
+                qryRec = qryRec.TrimEnd(',') + ")";
                 Query = qryRec;
                 dtRec = Fill();
                 if (dtRec.Rows.Count > 0)
@@ -282,7 +280,7 @@ namespace DatabaseHelper
                         int r_recId = int.Parse(dtRow["RecordID"].ToString());
                         qryEve += r_recId.ToString() + ",";
                     }
-                    qryEve += ")";
+                    qryEve = qryEve.TrimEnd(',') + ")";
                     Query = qryEve;
                     dtEve = Fill();
                 }
@@ -310,7 +308,7 @@ namespace DatabaseHelper
                     int recInt = int.Parse(dtRow["PipelineID"].ToString());
                     qryRec += recInt.ToString() + ",";
                 }
-                qryRec += ")";
+                qryRec = qryRec.TrimEnd(',') + ")";
                 Query = qryRec;
                 dtRec = Fill();
             }
@@ -569,11 +567,11 @@ namespace DatabaseHelper
         {
             PData dataRes = new PData();
 
-            // An empty Data table makes MIN return null. ToString then gives an empty string, and
-            // int.Parse throws, which nothing here catches.
+            // An empty Data table makes MIN return null, which counts as too far away.
             Query = "SELECT MIN(ABS(DATEDIFF('s', DataTime, '" + time + "'))) FROM Data";
             DataTable dtSub = Fill();
-            int sub = int.Parse(dtSub.Rows[0].ItemArray[0].ToString());
+            object min = dtSub.Rows[0].ItemArray[0];
+            int sub = min is DBNull ? s_error : int.Parse(min.ToString());
 
             // For example, with s_error 5 a gap of 4 s is accepted, but a gap of 5 s falls to "No
             // data".
@@ -639,7 +637,7 @@ namespace DatabaseHelper
                     if (qryRec != "")
                     {
                         dtAdapter.SelectCommand.CommandText =
-                            "SELECT * FROM Events WHERE RecordID IN (" + qryRec + ")";
+                            "SELECT * FROM Events WHERE RecordID IN (" + qryRec.TrimEnd(',') + ")";
                         // Filling into an existing table name merges rows, so two pipelines with
                         // the same name share one sheet table.
                         dtAdapter.Fill(EventDataSet, pipName);
@@ -729,7 +727,7 @@ namespace DatabaseHelper
                 int evn_Id = int.Parse(drowEvn["EventID"].ToString());
                 cond = cond + evn_Id.ToString() + ",";
             }
-            cond += ")";
+            cond = cond.TrimEnd(',') + ")";
             Query = cond;
             if (dtEvn.Rows.Count > 0)
                 Execute();
