@@ -109,9 +109,10 @@ namespace UserControlLibrary
             //remove from dt
             foreach (DataGridViewRow r in dgv.SelectedRows)
             {
-                // Each removal raises dgv_RowsRemoved, which already calls UpdateDB. The call
-                // after the loop writes once more with the final state.
-                dgv.Rows.Remove(r);
+                // Removed through the binding so that the row is deleted from dt too. Each removal
+                // raises dgv_RowsRemoved, which already calls UpdateDB. The call after the loop
+                // writes once more with the final state.
+                bds.Remove(r.DataBoundItem);
             }
             //sync this with the dt 
             UpdateDB();
