@@ -56,11 +56,12 @@ namespace Tests
         public void R1_OpenOnAMissingPortShowsItsMessageAndFails()
         {
             RS232Reader reader = new RS232Reader(pty.Device + "-none", 9600, "nav", "KP");
-            bool opened = true;
-            List<string> messages = WinForms.CloseMessageBoxes(() => opened = reader.Open());
-            Assert.False(opened);
-            Assert.False(reader.IsOpen);
-            Assert.Contains("-none", Assert.Single(messages));
+            using (MessageBoxCloser messages = new MessageBoxCloser())
+            {
+                Assert.False(reader.Open());
+                Assert.False(reader.IsOpen);
+                Assert.Contains("-none", Assert.Single(messages.Texts));
+            }
         }
 
         [Fact]

@@ -10,13 +10,15 @@ namespace Tests
 {
     /// <summary>
     /// A fresh default database, made from schema.sql, in a temporary folder that is the working
-    /// directory while the test runs.
+    /// directory while the test runs. A message box shown meanwhile is closed, and fails the test
+    /// unless the test takes it from Messages.
     /// </summary>
     public class TempDb : IDisposable
     {
         readonly string oldDirectory = Environment.CurrentDirectory;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         public readonly DBHelper Db = new DBHelper();
+        public readonly MessageBoxCloser Messages = new MessageBoxCloser();
 
         public TempDb()
         {
@@ -55,8 +57,10 @@ namespace Tests
 
         public void Dispose()
         {
+            Messages.Dispose();
             Environment.CurrentDirectory = oldDirectory;
             Directory.Delete(Folder, true);
+            Xunit.Assert.Empty(Messages.Texts);
         }
     }
 }

@@ -75,8 +75,9 @@ namespace Tests
         [Fact]
         public void T1_LevelOutOfRangeShowsMessageAndEmptyTree()
         {
-            List<string> messages = WinForms.CloseMessageBoxes(() => Show(4, false, false));
-            Assert.Equal(new[] { "Tree level must be between 0 and 3." }, messages);
+            Show(4, false, false);
+            Assert.Equal(new[] { "Tree level must be between 0 and 3." }, temp.Messages.Texts);
+            temp.Messages.Texts.Clear();
             Assert.Empty(tv.Nodes);
         }
 

@@ -8,36 +8,36 @@ using System.Windows.Forms;
 
 namespace Tests
 {
-    public static class WinForms
+    /// <summary>
+    /// While it lives, a timer closes every message box shown on this thread's message loop, and
+    /// keeps their texts (Mono's message box keeps its text in msgbox_text).
+    /// </summary>
+    public class MessageBoxCloser : IDisposable
     {
-        /// <summary>
-        /// Runs action while a timer closes every message box that it shows, and returns their
-        /// texts (Mono's message box keeps its text in msgbox_text).
-        /// </summary>
-        public static List<string> CloseMessageBoxes(Action action)
+        public readonly List<string> Texts = new List<string>();
+        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+
+        public MessageBoxCloser()
         {
-            List<string> texts = new List<string>();
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += delegate
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                 {
-                    texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    Texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                     box.Close();
                 }
             };
             timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            return texts;
         }
 
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+
+    public static class WinForms
+    {
         /// <summary>
         /// Pumps messages until done gives true or the seconds run out; returns done's last answer.
         /// </summary>
