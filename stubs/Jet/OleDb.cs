@@ -101,7 +101,6 @@ namespace System.Data.OleDb
         public OleDbDataAdapter(OleDbCommand selectCommand)
         {
             SelectCommand = selectCommand;
-            Inner.SelectCommand = selectCommand.Inner;
         }
 
         public OleDbDataAdapter(string selectCommandText, string selectConnectionString)
