@@ -138,10 +138,15 @@ namespace Tests
         }
 
         [Fact]
-        public void D7_EmptyDataTableGivesNoData()
+        public void D7_EmptyDataTableOrFailedQueryGivesNoData()
         {
             PData d = db.FindData(DateTime.Now, 5);
             Assert.Equal(new[] { "No data", "No data", "No data", "No data" }, new[] { d.KP, d.Easting, d.Northing, d.CP });
+
+            temp.Select("DROP TABLE Data");
+            Assert.Equal("No data", db.FindData(DateTime.Now, 5).KP);
+            Assert.Contains("no such table: Data", Assert.Single(temp.Messages.Texts));
+            temp.Messages.Texts.Clear();
         }
 
         [Fact]
@@ -149,10 +154,10 @@ namespace Tests
         {
             temp.Seed();
             db.Add(new PEvent("Second", "", "", "", "", ""), "1");
-            db.ExportAllEventsToExcel(1);
+            db.ExportAllEventsToExcel(1, "events.xls");
 
             XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
-            XElement book = XElement.Parse(File.ReadAllText(Path.Combine(temp.Folder, "E:\\test.xls")));
+            XElement book = XElement.Parse(File.ReadAllText(Path.Combine(temp.Folder, "events.xls")));
             var sheets = book.Elements(ss + "Worksheet").ToList();
             Assert.Equal(new[] { "L1", "L2" }, sheets.Select(s => (string)s.Attribute(ss + "Name")));
             var rows = sheets[0].Descendants(ss + "Row").Select(r => r.Elements(ss + "Cell").Select(c => c.Value).ToList()).ToList();

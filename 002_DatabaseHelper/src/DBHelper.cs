@@ -567,10 +567,11 @@ namespace DatabaseHelper
         {
             PData dataRes = new PData();
 
-            // An empty Data table makes MIN return null, which counts as too far away.
+            // An empty Data table makes MIN return null, and a failed query gives no row; both
+            // count as too far away.
             Query = "SELECT MIN(ABS(DATEDIFF('s', DataTime, '" + time + "'))) FROM Data";
             DataTable dtSub = Fill();
-            object min = dtSub.Rows[0].ItemArray[0];
+            object min = dtSub.Rows.Count > 0 ? dtSub.Rows[0].ItemArray[0] : DBNull.Value;
             int sub = min is DBNull ? s_error : int.Parse(min.ToString());
 
             // For example, with s_error 5 a gap of 4 s is accepted, but a gap of 5 s falls to "No
@@ -604,9 +605,9 @@ namespace DatabaseHelper
 
         /// <summary>
         /// Puts each pipeline's events into its own DataSet table named after the pipeline.
-        /// Pipelines without records add no table.
+        /// Pipelines without records add no table. The workbook is written to filePath.
         /// </summary>
-        public void ExportAllEventsToExcel(int projectId)
+        public void ExportAllEventsToExcel(int projectId, string filePath)
         {
             DataSet EventDataSet = new DataSet();
             DataTable dtPip = new DataTable();				
@@ -649,7 +650,7 @@ namespace DatabaseHelper
                 MessageBox.Show(ae.Message);
             }
             DisconnectDB();
-            ExportToExcel(EventDataSet, "E:\\test.xls");
+            ExportToExcel(EventDataSet, filePath);
         }
 
         /// <summary>
@@ -658,7 +659,7 @@ namespace DatabaseHelper
         public void DeleteProjectsExcept(int id)
         {
             Query = 
-                "SELECT * FROM Projects WHERE ProjectID != " + id;
+                "SELECT * FROM Projects WHERE ProjectID <> " + id;
             DataTable dtPro = Fill();
             foreach (DataRow drowPro in dtPro.Rows)
             {
