@@ -47,7 +47,7 @@ namespace SDK10kWrapper
 
         [Category(".Camera")]
         [Description("Specify Camera Mode Operation")]
-        [DefaultValue(CameraMode.Offline)]
+        [DefaultValue(CameraSyncMode.None)]
         CameraSyncMode CameraSyncMode { get; set; }
 
         [DefaultValue(CameraMode.Offline)]
@@ -200,7 +200,7 @@ namespace SDK10kWrapper
         }
 
         [Description("Specify Camera Mode Operation")]
-        [DefaultValue(CameraMode.Offline)]
+        [DefaultValue(CameraSyncMode.None)]
         [Category(".Camera")]
         public CameraSyncMode CameraSyncMode
         {
@@ -293,14 +293,15 @@ public CameraWPF()
             // The camera display is a Windows Forms control. It becomes visible in WPF only by
             // being the child of the WindowsFormsHost declared in the XAML.
             this.formHost.Child = ((System.Windows.Forms.Control)(_cambox));
-
+            this.Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
         }
 
         /// <summary>
-        /// Wired to Unloaded in the XAML. The box is released when this control leaves the visual
-        /// tree, and the constructor is the only place it is attached to the host.
+        /// The box is released when the application shuts down, not when this control leaves the
+        /// visual tree, since it can be loaded again; the constructor is the only place it is
+        /// attached to the host.
         /// </summary>
-        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        private void Dispatcher_ShutdownStarted(object sender, EventArgs e)
         {
             _cambox.Dispose();
         }
