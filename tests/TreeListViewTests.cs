@@ -96,6 +96,16 @@ namespace Tests
         }
 
         [Fact]
+        public void T2_CheckedEventNodeIsNoRecord()
+        {
+            temp.Db.Add(new PEvent("KP 1.2 marker", "", "", "", "", ""), "1");
+            Show(3, true, false);
+            RecordNode(0).Nodes[1].Checked = true;
+            RecordNode(0).Checked = true;
+            Assert.Equal(new[] { "Anode", "KP 1.2 marker" }, Grid("Description"));
+        }
+
+        [Fact]
         public void T2_CheckingAProjectChecksItsChildren()
         {
             Show(2, true, false);
@@ -154,6 +164,11 @@ namespace Tests
                 clicked.SelectedEvent.GeneralComment, clicked.SelectedEvent.Comment, clicked.SelectedEvent.KP,
                 clicked.SelectedEvent.Easting, clicked.SelectedEvent.Northing });
             Assert.Equal("3.0", clicked.SelectedRecord.KPStart);
+
+            clicked = null;
+            dgv.CurrentCell = dgv.Rows[dgv.NewRowIndex].Cells["Description"];
+            WinForms.Raise(dgv, "OnCellClick", new DataGridViewCellEventArgs(dgv.CurrentCell.ColumnIndex, dgv.CurrentCell.RowIndex));
+            Assert.Null(clicked);
         }
 
         [Fact]

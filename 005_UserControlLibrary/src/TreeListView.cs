@@ -330,9 +330,9 @@ namespace UserControlLibrary
                     // If the current node has child nodes, call the FindAllCheckedRecords method recursively.
                     FindAllCheckedRecords(node);
                 }
-                // Record nodes are recognised only by the "KP" prefix that BuildTV gives their
-                // text. Any node whose text starts with "KP" is collected as a record.
-                if (node.Checked == true && node.Text.StartsWith("KP"))
+                // Record nodes are recognised by their depth (project, pipeline, record) and the
+                // "KP" prefix that BuildTV gives their text, so an event named "KP..." is no record.
+                if (node.Checked == true && node.Level == 2 && node.Text.StartsWith("KP"))
                 {
                     lstRecord.Add(node.Text);
                 }
@@ -461,8 +461,9 @@ namespace UserControlLibrary
             EventListCellClickEventArgs eventlistArgs = new EventListCellClickEventArgs();
 
             // With only the placeholder row present there is no event to report, so more than one
-            // row is required.
-            if (dgv.Rows.Count > 1)
+            // row is required. A click on the placeholder row, or on the new row it has started and
+            // not yet added to the table, reports nothing either.
+            if (dgv.Rows.Count > 1 && !dgv.CurrentRow.IsNewRow && !((DataRowView)dgv.CurrentRow.DataBoundItem).IsNew)
             {
                 DataGridViewRow r = dgv.CurrentRow;
                 int recID = int.Parse (r.Cells["RecordID"].Value.ToString());
