@@ -45,6 +45,9 @@ namespace RS232
         System.Windows.Forms.Timer timerOpen = new System.Windows.Forms.Timer();
         System.Timers.Timer timerLog = new System.Timers.Timer();
         private string _stringFormat;
+        // Held while a line's values are written into the fields and while a reading is made
+        // from them, so that a reading never mixes two lines.
+        readonly object fieldsLock = new object();
 
         public RS232Reader()
         {
@@ -80,7 +83,7 @@ namespace RS232
 
         /// <summary>
         /// Runs on a serial-port thread, so field values are written here while the timer handlers
-        /// read them.
+        /// read them; fieldsLock keeps the two apart.
         /// </summary>
         public void Port_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
@@ -103,6 +106,7 @@ namespace RS232
                     {
                         minLen = arrNames.Length;
                     }
+                    lock (fieldsLock)
                     for (int i = 0; i < minLen; i++)
                     {
                         // Names are re-read from the format on each line, so the list must be at
@@ -127,7 +131,8 @@ namespace RS232
         {
             RS232DataReceivedEventArgs ee = new RS232DataReceivedEventArgs();
             ee.AllFieldsString = this.strAllFields;
-            ee.Data = ToPData(lstDataFields);
+            lock (fieldsLock)
+                ee.Data = ToPData(lstDataFields);
             OnRS232DataReceived(ee);
         }
 
@@ -142,7 +147,10 @@ namespace RS232
             //add record
             try
             {
-                db.Add(ToPData(lstDataFields), this.RecordID);
+                PData data;
+                lock (fieldsLock)
+                    data = ToPData(lstDataFields);
+                db.Add(data, this.RecordID);
             }
             catch (Exception)
             {
@@ -232,11 +240,12 @@ namespace RS232
         }
 
         /// <summary>
-        /// The handler is added on every call without first removing it, so calling Open twice
-        /// leaves it attached twice and each line is read by two handlers.
+        /// The handler is removed before it is added, so calling Open twice, or again after a
+        /// failed open, leaves it attached once.
         /// </summary>
         public bool Open()
         {
+            this.Port.DataReceived -= new SerialDataReceivedEventHandler(Port_DataReceived);
             this.Port.DataReceived += new SerialDataReceivedEventHandler(Port_DataReceived);
             if (!this.Port.IsOpen)
             {
