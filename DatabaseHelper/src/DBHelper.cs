@@ -218,8 +218,7 @@ namespace DatabaseHelper
         public void UpdateProjectLocation(int id, string location)
         {
             DataTable dtTable = SelectProjectRecords(id);
-            PProject proj = new PProject();
-            proj = FindProject(id);
+            PProject proj = FindProject(id);
             string pName = proj.ProjectName;
             foreach (DataRow dtRow in dtTable.Rows)
             {
@@ -266,8 +265,8 @@ namespace DatabaseHelper
                 foreach (DataRow dtRow in dtPip.Rows)
                 {
                     // Parsing the id as an int is what keeps this concatenation numeric.
-                    int recInt = int.Parse(dtRow["PipelineID"].ToString());
-                    qryRec += recInt.ToString() + ",";
+                    int pipId = int.Parse(dtRow["PipelineID"].ToString());
+                    qryRec += pipId.ToString() + ",";
                 }
                 qryRec = qryRec.TrimEnd(',') + ")";
                 Query = qryRec;
@@ -296,7 +295,6 @@ namespace DatabaseHelper
         {
             DataTable dtPip = new DataTable();
             DataTable dtRec = new DataTable();
-            DataTable dtEve = new DataTable();
 
             Query = "SELECT * FROM Pipelines WHERE ProjectID = " + id;
             dtPip = Fill();
@@ -305,8 +303,8 @@ namespace DatabaseHelper
                 string qryRec = "SELECT * FROM Records WHERE PipelineID IN (";
                 foreach (DataRow dtRow in dtPip.Rows)
                 {
-                    int recInt = int.Parse(dtRow["PipelineID"].ToString());
-                    qryRec += recInt.ToString() + ",";
+                    int pipId = int.Parse(dtRow["PipelineID"].ToString());
+                    qryRec += pipId.ToString() + ",";
                 }
                 qryRec = qryRec.TrimEnd(',') + ")";
                 Query = qryRec;
@@ -343,7 +341,6 @@ namespace DatabaseHelper
         /// </summary>
         public int Add(PRecord record, string pipID)
         {
-            int rId;
             Query = "INSERT INTO Records (PipelineID, TimeStart, TimeEnd, KPStart, KPEnd, Video1, Video2, Video3, Video4) VALUES ('"
                 + EscapeSql(pipID) + "','"
                 + record.TimeStart + "','"
@@ -354,8 +351,7 @@ namespace DatabaseHelper
                 + EscapeSql(record.Video2) + "','"
                 + EscapeSql(record.Video3) + "','"
                 + EscapeSql(record.Video4) + "')";
-            rId = ExecuteAddCommand();
-            return rId;
+            return ExecuteAddCommand();
         }
 
         public void Add(PEvent evnt, string recID)
@@ -401,7 +397,6 @@ namespace DatabaseHelper
         /// </summary>
         public void Add(List<PData> lstData)
         {
-            DateTime time = DateTime.Now;
             // All rows go to record "1".
             string recID = "1";
             try
