@@ -92,8 +92,7 @@ namespace RS232
             {
                 try
                 {
-                    string msg = serial.ReadLine();
-                    strAllFields = msg; //full message
+                    strAllFields = serial.ReadLine(); //full message
 
                     // Only the first min(values, names) fields are updated; extra values are
                     // ignored and fields beyond a short line keep their previous values. For

@@ -292,7 +292,7 @@ public CameraWPF()
 
             // The camera display is a Windows Forms control. It becomes visible in WPF only by
             // being the child of the WindowsFormsHost declared in the XAML.
-            this.formHost.Child = ((System.Windows.Forms.Control)(_cambox));
+            this.formHost.Child = _cambox;
             this.Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
         }
 
