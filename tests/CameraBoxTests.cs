@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C1_ConnectAndDisconnect()
+        public void ConnectAndDisconnect()
         {
             Assert.True(box.Connect());
             Assert.True(box.Online_IsConnected);
@@ -38,7 +38,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_RecordReturnsTheSavedFile()
+        public void RecordReturnsTheSavedFile()
         {
             box.Online_VideoSavePath = Path.Combine(folder, "rec.avi");
             box.CameraMode = CameraMode.Online;
@@ -52,7 +52,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_RecordNeedsOnlineModeAndAConnection()
+        public void RecordNeedsOnlineModeAndAConnection()
         {
             box.Online_VideoSavePath = Path.Combine(folder, "rec.avi");
             box.Connect();
@@ -64,7 +64,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C3_PlayPauseAndStop()
+        public void PlayPauseAndStop()
         {
             box.Offline_VideoPlayPath = Path.Combine(folder, "video.avi");
             File.WriteAllText(box.Offline_VideoPlayPath, "video");
@@ -81,7 +81,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C3_PlayOfAMissingFileFails()
+        public void PlayOfAMissingFileFails()
         {
             box.Offline_VideoPlayPath = Path.Combine(folder, "missing.avi");
             Assert.False(box.Play());
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_SoundOnlyWhileConnectedOrPlaying()
+        public void SoundOnlyWhileConnectedOrPlaying()
         {
             Assert.False(box.SoundON());
             box.Connect();
@@ -98,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_CaptureToAPathAndToCapturePath()
+        public void CaptureToAPathAndToCapturePath()
         {
             box.Connect();
             box.CapturePath = Path.Combine(folder, "default.png");

@@ -24,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U1_ComboBoxOfProjectNames()
+        public void ComboBoxOfProjectNames()
         {
             ComboBox cbb = new ComboBox();
             cbb.Items.Add("stale");
@@ -33,7 +33,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U2_ListViewsOfProjectsPipelinesAndRecords()
+        public void ListViewsOfProjectsPipelinesAndRecords()
         {
             ListView lv = new ListView();
             methods.LoadProjectList(ref lv);
@@ -50,7 +50,7 @@ namespace Tests
         }
 
         [Fact]
-        public void U3_IdsByName()
+        public void IdsByName()
         {
             Assert.Equal(2, methods.FindProjectId("O'Neil"));
             Assert.Equal(2, methods.FindPipelineId("L2"));

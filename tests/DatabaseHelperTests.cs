@@ -20,7 +20,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D1_QueryExecuteAndAddCommand()
+        public void QueryExecuteAndAddCommand()
         {
             db.Query = "INSERT INTO Projects(ProjectName) VALUES('A')";
             db.Execute();
@@ -31,7 +31,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D2_UpdateWritesAddedChangedAndDeletedRows()
+        public void UpdateWritesAddedChangedAndDeletedRows()
         {
             temp.Seed();
             DataTable dt = temp.Select("SELECT * FROM Events");
@@ -51,7 +51,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D3_AddsProjectPipelineRecordEventReadingAndLists()
+        public void AddsProjectPipelineRecordEventReadingAndLists()
         {
             temp.Seed();
             Assert.Equal(3, temp.AddRecord("2", "5.0"));
@@ -66,7 +66,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D4_UpdateRecordAndProjectLocation()
+        public void UpdateRecordAndProjectLocation()
         {
             temp.Seed();
             DateTime start = new DateTime(2026, 3, 4, 5, 6, 7);
@@ -83,7 +83,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D5_ProjectRecordsAndEventsSpanItsPipelines()
+        public void ProjectRecordsAndEventsSpanItsPipelines()
         {
             temp.Seed();
             db.Add(new PProject("Other", "", ""));
@@ -97,7 +97,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D6_FindsByIdAndName()
+        public void FindsByIdAndName()
         {
             temp.Seed();
             db.Add(new PProject("O'Neil", "there", ""));
@@ -113,7 +113,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D6_UnknownIdsAndNamesGiveBlanks()
+        public void UnknownIdsAndNamesGiveBlanks()
         {
             temp.Seed();
             Assert.Equal(-1, db.FindProject("Nobody"));
@@ -126,7 +126,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D7_FindDataNearestWithinTolerance()
+        public void FindDataNearestWithinTolerance()
         {
             DateTime t = new DateTime(2026, 5, 6, 7, 8, 0);
             db.Add(new PData("1", "", "", "") { DataTime = t }, "1");
@@ -138,7 +138,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D7_EmptyDataTableOrFailedQueryGivesNoData()
+        public void EmptyDataTableOrFailedQueryGivesNoData()
         {
             PData d = db.FindData(DateTime.Now, 5);
             Assert.Equal(new[] { "No data", "No data", "No data", "No data" }, new[] { d.KP, d.Easting, d.Northing, d.CP });
@@ -150,7 +150,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D8_ExportAllEventsToExcelGivesASheetPerPipeline()
+        public void ExportAllEventsToExcelGivesASheetPerPipeline()
         {
             temp.Seed();
             db.Add(new PEvent("Second", "", "", "", "", ""), "1");
@@ -167,7 +167,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D9_DeletesCascadeDownToEvents()
+        public void DeletesCascadeDownToEvents()
         {
             temp.Seed();
             db.DeleteRecord(1);
@@ -184,7 +184,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D9_DeleteProjectsExceptByIdAndByName()
+        public void DeleteProjectsExceptByIdAndByName()
         {
             temp.Seed();
             db.Add(new PProject("Beta", "", ""));
@@ -199,7 +199,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D10_ReadingToEvent()
+        public void ReadingToEvent()
         {
             PEvent e = new PData("1.5", "400.5", "600.5", "-850").ToPEvent();
             Assert.Equal(new[] { "1.5", "400.5", "600.5", "" }, new[] { e.KP, e.Easting, e.Northing, e.Description });

@@ -31,7 +31,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R1_ReadsLinesIntoReadingsUntilClosed()
+        public void ReadsLinesIntoReadingsUntilClosed()
         {
             RS232Reader reader = Reader("KP,Easting,Northing,CP");
             Assert.True(reader.Open());
@@ -53,7 +53,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R1_OpenOnAMissingPortShowsItsMessageAndFails()
+        public void OpenOnAMissingPortShowsItsMessageAndFails()
         {
             RS232Reader reader = new RS232Reader(pty.Device + "-none", 9600, "nav", "KP");
             using (MessageBoxCloser messages = new MessageBoxCloser())
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R1_FormatNamesMapInTheirListedSpellings()
+        public void FormatNamesMapInTheirListedSpellings()
         {
             RS232Reader reader = Reader("Kp,EASTING,north,cP,NORTH");
             reader.Open();
@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R2_LogsTheCurrentReadingEverySecondUntilStopped()
+        public void LogsTheCurrentReadingEverySecondUntilStopped()
         {
             using (TempDb temp = new TempDb())
             {

@@ -62,7 +62,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T1_TreeDownToTheLevelSet()
+        public void TreeDownToTheLevelSet()
         {
             Show(3, false, false);
             Assert.Equal(new[] { "Alpha", " L1", "  KP 1.0 - KP 2.0 @ " + time + " REC#1", "   Anode",
@@ -73,7 +73,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T1_LevelOutOfRangeShowsMessageAndEmptyTree()
+        public void LevelOutOfRangeShowsMessageAndEmptyTree()
         {
             Show(4, false, false);
             Assert.Equal(new[] { "Tree level must be between 0 and 3." }, temp.Messages.Texts);
@@ -82,7 +82,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_CheckedRecordsShowTheirEvents()
+        public void CheckedRecordsShowTheirEvents()
         {
             Show(3, true, false);
             Assert.True(tv.CheckBoxes);
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_CheckedEventNodeIsNoRecord()
+        public void CheckedEventNodeIsNoRecord()
         {
             temp.Db.Add(new PEvent("KP 1.2 marker", "", "", "", "", ""), "1");
             Show(3, true, false);
@@ -106,7 +106,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_CheckingAProjectChecksItsChildren()
+        public void CheckingAProjectChecksItsChildren()
         {
             Show(2, true, false);
             tv.SelectedNode = tv.Nodes[0];
@@ -116,7 +116,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T3_RefreshAddAndUpdate()
+        public void RefreshAddAndUpdate()
         {
             Show(2, false, false);
             tlv.RefreshTLV("2");
@@ -136,7 +136,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T4_DeleteEventsAndUpdateDB()
+        public void DeleteEventsAndUpdateDB()
         {
             Show(2, false, false);
             tlv.AddEvent(new PEvent("Second", "", "", "", "", ""), "1");
@@ -152,7 +152,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T5_CellClickRaisesTheEventAndItsRecord()
+        public void CellClickRaisesTheEventAndItsRecord()
         {
             Show(2, false, true);
             EventListCellClickEventArgs clicked = null;
@@ -172,7 +172,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T6_ExportToExcelWritesHeadersThenRows()
+        public void ExportToExcelWritesHeadersThenRows()
         {
             Show(2, false, false);
             tlv.RefreshTLV("1");
