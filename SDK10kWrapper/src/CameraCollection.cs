@@ -13,47 +13,47 @@ namespace SDK10kWrapper
     /// </summary>
     internal class CameraCollection : System.Collections.IEnumerable
     {
-        private List<CameraBox> iList;
+        private List<CameraBox> boxes;
 
         public CameraCollection()
         {
-            iList = new List<CameraBox>();
+            boxes = new List<CameraBox>();
         }
 
         public void Add(CameraBox cambox)
         {
             // Every box must share the first box's ParentForm. A box with a different form is
             // silently dropped, and the first box added sets the rule.
-            if (iList.Count > 0)
-                if (cambox.ParentForm != iList[0].ParentForm) return;
+            if (boxes.Count > 0)
+                if (cambox.ParentForm != boxes[0].ParentForm) return;
 
-            iList.Add(cambox);
+            boxes.Add(cambox);
         }
 
         public void Remove(CameraBox cambox)
         {
-            iList.Remove(cambox);
+            boxes.Remove(cambox);
         }
 
         public void Clear()
         {
-            iList.Clear();
+            boxes.Clear();
         }
 
         public int Count
         {
-            get { return iList.Count; }
+            get { return boxes.Count; }
         }
 
         public CameraBox this[int index]
         {
-            get { return iList[index]; }
-            set { iList[index] = value; }
+            get { return boxes[index]; }
+            set { boxes[index] = value; }
         }
 
         public System.Collections.IEnumerator GetEnumerator()
         {
-            return iList.GetEnumerator();
+            return boxes.GetEnumerator();
         }
 
         #region General Wrapper Functions
